@@ -1,0 +1,77 @@
+using UnityEngine;
+using System;
+
+public class GlobalObject : MonoBehaviour {
+
+	public static GlobalObject Instance { get; private set;}
+
+	public bool messageSend = false;
+
+	void Update () {
+
+	}
+
+	void Awake () {
+		if (Instance) {
+			DestroyImmediate (gameObject);
+		} else {
+			DontDestroyOnLoad (gameObject);
+			Instance = this;
+		}
+	}
+
+	void Start(){
+		GlobalMessage.Instance.CancelNotifications ();
+	}
+
+	void OnApplicationPause(bool pauseStatus){
+		if (pauseStatus) {
+			Messager ();
+		} else {
+			GlobalMessage.Instance.CancelNotifications ();
+		}
+	}
+
+	public void QuitApplication(){
+		Messager ();
+		Application.Quit ();
+	}
+
+	void OnApplicationQuit()
+	{
+		Messager ();
+	}
+
+	/// <summary>
+	/// Pause, QuitApplication and OnApplicationQuit can all call this; messageSend allows one batch
+	/// until CancelNotifications clears it on resume or Start.
+	/// </summary>
+	void Messager(){
+		if (messageSend)
+			return;
+		messageSend = true;
+		GlobalMessage.Instance.CancelNotifications ();
+		// Reminders at 24, 48 and 120 hours (86400, 172800 and 432000 seconds), each with the next
+		// rotating message.
+		int limitTime = 24 * 3600;
+		GlobalMessage.Instance.PushAfter (limitTime, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
+		int dayTime = 48 * 3600;
+		GlobalMessage.Instance.PushAfter (dayTime, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
+		int weekTime = 120 * 3600;
+		GlobalMessage.Instance.PushAfter (weekTime, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
+	}
+
+	public void Saver(){
+		PlayerPrefs.SetString ("QuitTime", GlobalTime.Instance.getTimeString ());
+		PlayerPrefs.SetInt ("Energy", GlobalEnergy.Instance.Energy);
+		PlayerPrefs.Save ();
+	}
+
+	string SecondsToTime(int sec)
+	{
+		TimeSpan iTime = TimeSpan.FromSeconds(sec);
+		string rTime = "00:00:00";
+		rTime = "" + iTime;
+		return rTime;
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using System.Xml.Schema;
+using System.Collections;
+using System.Collections.Generic;
+
+public class JsonTools {
+
+	public static string json;
+
+	public static string getString(string key){
+		// Returns null while json is unset; otherwise reparses the whole string on every call.
+		if (json != null) {
+			IDictionary dic = MiniJSON.Json.Deserialize(json) as IDictionary;
+			string data = (string)dic[key];
+			return data;
+		}
+		return null;
+	}
+}
