@@ -45,12 +45,14 @@ public class GlobalObject : MonoBehaviour {
 	/// <summary>
 	/// Pause, QuitApplication and OnApplicationQuit can all call this; messageSend allows one batch
 	/// until CancelNotifications clears it on resume or Start.
+	/// Every call saves the quit time and energy first.
 	/// </summary>
 	void Messager(){
+		Saver ();
 		if (messageSend)
 			return;
-		messageSend = true;
 		GlobalMessage.Instance.CancelNotifications ();
+		messageSend = true;
 		// Reminders at 24, 48 and 120 hours (86400, 172800 and 432000 seconds), each with the next
 		// rotating message.
 		int limitTime = 24 * 3600;
