@@ -46,9 +46,10 @@ namespace UnityEngine
 			foreach (var b in all) if (Enabled(b) && b.started) Call(b, "FixedUpdate");
 			foreach (var b in all) if (Enabled(b) && b.started) Call(b, "Update");
 			foreach (var r in routines.ToArray()) if (r.frame < frameCount && Time.time >= r.until) Step(r);
+			var screen = new RenderTexture(Screen.width, Screen.height, 24);
 			foreach (Camera camera in Object.FindObjectsOfType(typeof(Camera)))
 				foreach (var b in camera.gameObject.GetComponents<MonoBehaviour>())
-					if (Enabled(b) && b.started) Call(b, "OnRenderImage", new RenderTexture(Screen.width, Screen.height, 24), null);
+					if (Enabled(b) && b.started) Call(b, "OnRenderImage", screen, null);
 			foreach (var b in all) if (Enabled(b) && b.started) Call(b, "OnGUI");
 			Input.Clear();
 			foreach (var o in destroyQueue.ToArray()) Object.DestroyImmediate(o);
