@@ -13,7 +13,7 @@ public class GlobalWord : MonoBehaviour {
 	private string placeHolder = "_producName_";
 
 	void Awake(){
-		index = PlayerPrefs.GetInt ("Push index");
+		index = PlayerPrefs.GetInt ("Push index", index);
 		Instance = this;
 		productName = OSHookBridge.GetProductName ();
 	}

@@ -111,8 +111,7 @@ public class OSHookBridge
 		}
 	}
 	/// <summary>
-	/// On failure this returns the exception text instead of a URL. Callers cannot tell the two
-	/// apart by type.
+	/// On failure this returns null instead of a URL.
 	/// </summary>
 	public static string GetUrl()
 	{
@@ -126,7 +125,7 @@ public class OSHookBridge
 		catch (Exception xcp)
 		{
 			Debug.LogError("dont get url");
-			return xcp.ToString();
+			return null;
 		}
 	}
 	
@@ -142,12 +141,12 @@ public class OSHookBridge
 		catch (Exception xcp)
 		{
 			Debug.LogError("dont get url");
-			return xcp.ToString();
+			return null;
 		}
 	}
 	
 	/// <summary>
-	/// On failure this returns the exception text, like GetUrl.
+	/// On failure this returns the application's own identifier.
 	/// </summary>
 	public static string GetPackadgeName()
 	{
@@ -161,7 +160,7 @@ public class OSHookBridge
 		catch (Exception xcp)
 		{
 			Debug.LogError("dont PackadgeName");
-			return xcp.ToString();
+			return Application.identifier;
 		}
 	}
 	
@@ -177,7 +176,7 @@ public class OSHookBridge
 		catch (Exception xcp)
 		{
 			Debug.LogError("dont ProductName");
-			return xcp.ToString();
+			return Application.productName;
 		}
 	}
 		
@@ -211,7 +210,7 @@ public class OSHookBridge
 	}
 	
 	/// <summary>
-	/// Returns null before Starting(). On failure it returns the exception text, not null.
+	/// Returns null before Starting() and on failure.
 	/// </summary>
 	public static string SendRequst (string url) {
 		
@@ -227,7 +226,7 @@ public class OSHookBridge
 		catch (Exception xcp)
 		{
 			Debug.LogError("cant open browser intent");
-			return xcp.ToString();
+			return null;
 		}
 	}
 
@@ -571,8 +570,7 @@ public class OSHookBridge
 	}
 	
 	/// <summary>
-	/// The started check is repeated here, and SendRequst already catches, so the exception-text
-	/// return reaches the caller.
+	/// The started check is repeated here, and SendRequst already catches and returns null.
 	/// </summary>
 	public static string TrySendRequst (string url) {
 		

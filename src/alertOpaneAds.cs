@@ -4,16 +4,19 @@ using System.Collections;
 public class alertOpaneAds : MonoBehaviour
 {
 	/// <summary>
-	/// The window is centered from the screen size at creation time; a later resize does not move
-	/// it.
+	/// The window is centered from the screen size in Awake; a later resize does not move it.
 	/// </summary>
-	private Rect windowRect = new Rect ((Screen.width-200)/2, (Screen.height-300)/2, 200, 150);
+	private Rect windowRect;
 
 	private bool show = true;
 	
 	private string click;
 	private string clickAppsgeyser;
 	
+	void Awake(){
+		windowRect = new Rect ((Screen.width-200)/2, (Screen.height-150)/2, 200, 150);
+	}
+
 	public void setLink(string _click, string _clickAppsgeyser){
 		click = _click;
 		clickAppsgeyser = _clickAppsgeyser;		

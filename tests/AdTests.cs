@@ -94,11 +94,11 @@ public class AdTests : SceneTest
 	{
 		Started();
 		Tap(240, 400);
-		Tap(240, 320);
+		Tap(240, 395);
 		Assert.Null(GameObject.Find("FullScreenObject").GetComponent<alertOpaneAds>());
 		Assert.Equal(0, Hits("click"));
 		Tap(240, 400);
-		Tap(240, 280);
+		Tap(240, 355);
 		Assert.Equal(1, Hits("click"));
 	}
 

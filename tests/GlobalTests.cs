@@ -83,7 +83,7 @@ public class GlobalTests : SceneTest
 		Assert.Equal(new[] { 86400, 172800, 432000 }, reminders.Select(r => r.seconds));
 		Assert.All(reminders, r => Assert.Equal(Application.productName, r.title));
 		var words = GlobalWord.Instance.words;
-		Assert.Equal(new[] { words[1], words[2], words[0] }.Select(w => w.Replace("_producName_", Application.productName)), reminders.Select(r => r.message));
+		Assert.Equal(new[] { words[0], words[1], words[2] }.Select(w => w.Replace("_producName_", Application.productName)), reminders.Select(r => r.message));
 		Assert.Equal("45", PlayerPrefs.GetString("Energy"));
 		Assert.NotEqual("", PlayerPrefs.GetString("QuitTime"));
 

@@ -69,9 +69,23 @@ namespace UnityEngine
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message); }
 	}
 
+	// As in Unity, a component's constructor and field initializers may not ask for the screen.
 	public static class Screen
 	{
-		public static int width = 480, height = 800;
+		internal static bool constructing;
+		public static int width { get { return Size("width", 480); } }
+		public static int height { get { return Size("height", 800); } }
+
+		static int Size(string name, int value)
+		{
+			if (constructing) throw new UnityException("get_" + name + " is not allowed to be called from a MonoBehaviour constructor, call it in Awake or Start instead.");
+			return value;
+		}
+	}
+
+	public class UnityException : Exception
+	{
+		public UnityException(string message) : base(message) { }
 	}
 
 	public static class SystemInfo
@@ -143,7 +157,7 @@ namespace UnityEngine
 		}
 
 		public static string GetString(string key) { string v; return Values.TryGetValue(key, out v) ? v : ""; }
-		public static int GetInt(string key) { int v; return int.TryParse(GetString(key), out v) ? v : 0; }
+		public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(GetString(key), out v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
 		public static void DeleteAll() { Values.Clear(); }

@@ -84,7 +84,11 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component
 		{
-			var c = (T)Activator.CreateInstance(typeof(T), true);
+			Screen.constructing = true;
+			T c;
+			try { c = (T)Activator.CreateInstance(typeof(T), true); }
+			catch (System.Reflection.TargetInvocationException e) { throw e.InnerException; }
+			finally { Screen.constructing = false; }
 			Attach(c);
 			return c;
 		}
