@@ -27,7 +27,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("HideAdMobSmall", v);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant hide admob");
 			
@@ -40,7 +40,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("showAdMobFullScreenBanner", id, click, imp);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant open browser intent");
 			
@@ -56,7 +56,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("showAdMobFullScreenBanner", id, click, imp, true);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant open browser intent");
 			
@@ -69,7 +69,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("showAdMobAdSmall", id, click, imp);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant open browser intent");
 			
@@ -104,7 +104,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			return manager.CallStatic<bool>("isOnline");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant check is online");
 			return true;
@@ -122,7 +122,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			return manager.CallStatic<string>("getURL");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("dont get url");
 			return null;
@@ -136,9 +136,9 @@ public class OSHookBridge
 		try
 		{
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
-			return manager.CallStatic<string>("getUnityUrl");;
+			return manager.CallStatic<string>("getUnityUrl");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("dont get url");
 			return null;
@@ -155,9 +155,9 @@ public class OSHookBridge
 		try
 		{
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
-			return manager.CallStatic<string>("getPackadgeName");;
+			return manager.CallStatic<string>("getPackadgeName");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("dont PackadgeName");
 			return Application.identifier;
@@ -171,9 +171,9 @@ public class OSHookBridge
 		try
 		{
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
-			return manager.CallStatic<string>("getProductName");;
+			return manager.CallStatic<string>("getProductName");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("dont ProductName");
 			return Application.productName;
@@ -187,7 +187,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("openBrowser", url);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant open browser intent");
 		}
@@ -203,7 +203,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("rateUs");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant open google play");
 		}
@@ -223,7 +223,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			return manager.CallStatic<string>("sendRequst", url);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant open browser intent");
 			return null;
@@ -241,9 +241,9 @@ public class OSHookBridge
 		try
 		{
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
-			return manager.CallStatic<int>("getBundleVersion");;
+			return manager.CallStatic<int>("getBundleVersion");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("dont get url");
 			return -1;
@@ -267,7 +267,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			return manager.CallStatic<bool>("sendApiKey", apiKey);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant send api key");
 			return false;
@@ -281,7 +281,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			return manager.CallStatic<bool>("getAppsgeyserBanner", id, msg);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant get banner");
 			return false;
@@ -299,7 +299,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("makeBanner");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant open browser intent");
 		}
@@ -311,7 +311,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("escapeAlert");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant  make escape alert");
 		}
@@ -322,7 +322,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("escapeAlertEnternalBanner");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant  make escape alert");
 		}
@@ -334,7 +334,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			return manager.CallStatic<bool>("appsgeyserBannerIsOpen");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant check banner");
 			return false;
@@ -348,7 +348,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("makeBannerById", id, msg);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant make fsbanner");
 		}
@@ -360,7 +360,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("makeBannerByIdInAction", id, msg, action);
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant open browser intent");
 		}
@@ -372,7 +372,7 @@ public class OSHookBridge
 			AndroidJavaClass manager = new AndroidJavaClass("com.appsgeyser.sdk.AppsgeyserSDK");
 			manager.CallStatic("closeFullScreenBanner");
 		}
-		catch (Exception xcp)
+		catch (Exception)
 		{
 			Debug.LogError("cant make banner");
 		}
@@ -606,7 +606,7 @@ public class OSHookBridge
 		{
 			if (Application.platform == RuntimePlatform.Android) 
 			{
-				UnityEngine.Debug.LogError("fail open browser");
+				Debug.LogError("fail open browser");
 			}
 		}
 	}
