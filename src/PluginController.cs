@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using UnityEngine;
 
 
@@ -28,8 +27,8 @@ public class PluginController : MonoBehaviour
 			OSHookBridge.TryToShowBannerOnStart();
 		// The small banner is created on every sdkStarted call; SmallBanner.Start removes
 		// duplicates.
-		GameObject oldObject = Resources.Load("SmallBannerObject", typeof(GameObject)) as GameObject; 
-		 MonoBehaviour.Instantiate(oldObject); 
+		GameObject prefab = Resources.Load("SmallBannerObject", typeof(GameObject)) as GameObject; 
+		 MonoBehaviour.Instantiate(prefab); 
 
 	}
 	
@@ -80,20 +79,20 @@ public class PluginController : MonoBehaviour
 	{
 		// Only logged; the key is still sent.
 		if (apiKey==string.Empty || apiKey==null){
-			UnityEngine.Debug.LogError ("Appsgeyser SDK: apiKey is empty or null. You should get apiKey on appsgeyser.com");
+			Debug.LogError ("Appsgeyser SDK: apiKey is empty or null. You should get apiKey on appsgeyser.com");
 		}
 		try
 		{
-			bool sendApik = OSHookBridge.SendApiKey(apiKey);
+			OSHookBridge.SendApiKey(apiKey);
 			
-			UnityEngine.Debug.Log ("Appsgeyser SDK is ON");
+			Debug.Log ("Appsgeyser SDK is ON");
 			
 		}
 		catch
 		{
 			if (Application.platform == RuntimePlatform.Android) 
 			{
-				UnityEngine.Debug.LogError("Appsgeyser SDK failed");
+				Debug.LogError("Appsgeyser SDK failed");
 			}
 		}
 		
@@ -156,7 +155,7 @@ public class PluginController : MonoBehaviour
 		GameObject[] gos = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
 		foreach (GameObject go in gos) {
 			if (go && go.transform.parent == null) {
-				go.gameObject.BroadcastMessage (fun, msg, SendMessageOptions.DontRequireReceiver);
+				go.BroadcastMessage (fun, msg, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
