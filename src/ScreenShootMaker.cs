@@ -1,7 +1,4 @@
 using UnityEngine;
-using System.Resources;
-using System.Runtime.CompilerServices;
-using System.Security.Permissions;
 
 /// <summary>
 /// Empty component.
