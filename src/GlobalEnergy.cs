@@ -119,7 +119,7 @@ public class GlobalEnergy : MonoBehaviour
 		int timeBetweenEntry = (int)diffTime.TotalSeconds;
 		// Integer division already floors. Example: 1000s away with a cooldown of 420 gives e=2
 		// and an offset of 160, so the next point comes in 260s.
-		int e = Mathf.FloorToInt((float)(timeBetweenEntry/energyCooldown));
+		int e = timeBetweenEntry/energyCooldown;
 		
 		PlusManyEnergy(e*restorRate);
 		
@@ -249,7 +249,6 @@ public class GlobalEnergy : MonoBehaviour
 	}
 	private string timeClassToString(DateTime tC)
 	{
-		string timeString = tC.Year + "-" + tC.Month +"-"+ tC.Day + " " + tC.Hour + ":" +  tC.Minute + ":" + tC.Second;
-		return timeString; 
+		return tC.Year + "-" + tC.Month +"-"+ tC.Day + " " + tC.Hour + ":" +  tC.Minute + ":" + tC.Second;
 	}
 }

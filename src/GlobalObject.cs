@@ -71,9 +71,6 @@ public class GlobalObject : MonoBehaviour {
 
 	string SecondsToTime(int sec)
 	{
-		TimeSpan iTime = TimeSpan.FromSeconds(sec);
-		string rTime = "00:00:00";
-		rTime = "" + iTime;
-		return rTime;
+		return TimeSpan.FromSeconds(sec).ToString();
 	}
 }

@@ -29,9 +29,7 @@ public class GlobalWord : MonoBehaviour {
 		if (index > words.Length - 1)
 			index = 0;
 		PlayerPrefs.SetInt ("Push index", index);
-		string buf = words [index];
-		buf = buf.Replace (placeHolder, productName);
-		return buf;
+		return words [index].Replace (placeHolder, productName);
 	}
 
 	public string getRandomWord(){

@@ -10,8 +10,7 @@ public class JsonTools {
 		// Returns null while json is unset; otherwise reparses the whole string on every call.
 		if (json != null) {
 			IDictionary dic = MiniJSON.Json.Deserialize(json) as IDictionary;
-			string data = (string)dic[key];
-			return data;
+			return (string)dic[key];
 		}
 		return null;
 	}

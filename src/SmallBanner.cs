@@ -53,8 +53,8 @@ public class SmallBanner : FullScreenBanner {
 	IEnumerator Renew( float waitTime){
 		Debug.Log ("renew");
 		yield return new WaitForSeconds (waitTime);
-		GameObject oldObject = Resources.Load("SmallBannerObject", typeof(GameObject)) as GameObject; 
-		oldObject = Instantiate(oldObject) as GameObject;
+		GameObject prefab = Resources.Load("SmallBannerObject", typeof(GameObject)) as GameObject; 
+		Instantiate(prefab);
 		Destroy(gameObject);
 	}
 
@@ -121,7 +121,7 @@ public class SmallBanner : FullScreenBanner {
 	{
 		if(FullScreenBannerSession.Instance==null && loaded  )
 		{
-			GUI.ModalWindow(1,new Rect (0,0,320,50), fullScreenWindow, string.Empty);
+			GUI.ModalWindow(1,bannerRect, fullScreenWindow, string.Empty);
 		}
 		
 	}
