@@ -70,20 +70,20 @@ public class GameController : SC_Game
 
 	protected override void GameUpdate()
 	{
-		var deltaValue = turned ? 1f : 0f;
+		var target = turned ? 1f : 0f;
 
-		if (state != deltaValue)
+		if (state != target)
 		{
 			// Eases state toward the target at 0.9 per second, so a full fade takes about 1.1 s;
 			// the clamps stop overshoot past 0 or 1.
 			state += (speed * Time.deltaTime) * (turned ? 1f : -1f);
-			if (turned && state > deltaValue)
+			if (turned && state > target)
 			{
-				state = deltaValue;
+				state = target;
 			}
-			if (!turned && state < deltaValue)
+			if (!turned && state < target)
 			{
-				state = deltaValue;
+				state = target;
 			}
 		
 			var co = img.color;
@@ -94,10 +94,10 @@ public class GameController : SC_Game
 		else
 		{		
 			// Once fully shown, alpha dips by up to 0.2 each frame to flicker.
-			if (deltaValue != 0)
+			if (target != 0)
 			{
 				var co = img.color;			
-				co.a = deltaValue + Random.Range(-0.2f,0f);
+				co.a = target + Random.Range(-0.2f,0f);
 				img.color = co;
 			}
 		}

@@ -117,19 +117,19 @@ public class GlobalEnergy : MonoBehaviour
 		
 		
 		int timeBetweenEntry = (int)diffTime.TotalSeconds;
-		// Integer division already floors. Example: 1000s away with a cooldown of 420 gives e=2
+		// Integer division floors. Example: 1000s away with a cooldown of 420 gives e=2
 		// and an offset of 160, so the next point comes in 260s.
 		int e = timeBetweenEntry/energyCooldown;
 		
 		PlusManyEnergy(e*restorRate);
 		
 		int timeOffset = timeBetweenEntry-energyCooldown*e;
-		int beforeTekushee = timeBetweenEntry-timeOffset;
+		int restoredSeconds = timeBetweenEntry-timeOffset;
 		
 		
 		// The restore point moves forward only by whole cooldowns, so the leftover 160s still
 		// counts toward the next point.
-		DateTime newTime = restoreTimeClass.AddSeconds(beforeTekushee);
+		DateTime newTime = restoreTimeClass.AddSeconds(restoredSeconds);
 			
 		
 		PlayerPrefs.SetString("RestoreTime",timeClassToString(newTime));

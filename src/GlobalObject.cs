@@ -55,12 +55,12 @@ public class GlobalObject : MonoBehaviour {
 		messageSend = true;
 		// Reminders at 24, 48 and 120 hours (86400, 172800 and 432000 seconds), each with the next
 		// rotating message.
-		int limitTime = 24 * 3600;
-		GlobalMessage.Instance.PushAfter (limitTime, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
-		int dayTime = 48 * 3600;
-		GlobalMessage.Instance.PushAfter (dayTime, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
-		int weekTime = 120 * 3600;
-		GlobalMessage.Instance.PushAfter (weekTime, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
+		int oneDay = 24 * 3600;
+		GlobalMessage.Instance.PushAfter (oneDay, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
+		int twoDays = 48 * 3600;
+		GlobalMessage.Instance.PushAfter (twoDays, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
+		int fiveDays = 120 * 3600;
+		GlobalMessage.Instance.PushAfter (fiveDays, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
 	}
 
 	public void Saver(){

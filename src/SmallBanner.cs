@@ -121,7 +121,7 @@ public class SmallBanner : FullScreenBanner {
 	{
 		if(FullScreenBannerSession.Instance==null && loaded  )
 		{
-			GUI.ModalWindow(1,bannerRect, fullScreenWindow, string.Empty);
+			GUI.ModalWindow(1,bannerRect, bannerWindow, string.Empty);
 		}
 		
 	}
@@ -133,7 +133,7 @@ public class SmallBanner : FullScreenBanner {
 		Destroy(gameObject);
 	}
 	
-	private void fullScreenWindow(int windowId)
+	private void bannerWindow(int windowId)
 	{
 		if(loaded)
 		{
