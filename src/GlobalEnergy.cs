@@ -117,7 +117,7 @@ public class GlobalEnergy : MonoBehaviour
 		
 		
 		int timeBetweenEntry = (int)diffTime.TotalSeconds;
-		// Integer division floors. Example: 1000s away with a cooldown of 420 gives e=2
+		// Integer division drops the remainder. Example: 1000s away with a cooldown of 420 gives e=2
 		// and an offset of 160, so the next point comes in 260s.
 		int e = timeBetweenEntry/energyCooldown;
 		
